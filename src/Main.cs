@@ -230,9 +230,9 @@ namespace IdentImage
                     {
                         string time = DateTime.Now.ToString("_HH_mm_ss", DateTimeFormatInfo.InvariantInfo);
                         if (imf.coords[0] > 0 && imf.coords[1] > 0)
-                            bitmap1.Save(saving_path + @"\good_read.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                            bitmap1.Save(Path.Combine(saving_path, "good_read.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                         else
-                            bitmap1.Save(saving_path + @"\no_read" + time + ".jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                            bitmap1.Save(Path.Combine(saving_path, "no_read" + time + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                     }
 
                     image_view_wnd.Image = bitmap1;
