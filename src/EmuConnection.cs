@@ -65,6 +65,7 @@ namespace IdentImage
                         port_count ++;
                     }
                 }
+                hklmE.Close();
             }
 
             hklm.Close();
@@ -90,6 +91,7 @@ namespace IdentImage
                 {
                     port_comboBox.Items.Add(Port_name);
                 }
+                hklme.Close();
             }
 
             hklm.Close();
@@ -113,6 +115,7 @@ namespace IdentImage
                         enum_portname (PortString);
                     }
                 }
+                hklmE.Close();
             }
 
             hklm.Close();
