@@ -77,6 +77,7 @@ namespace IdentImage
             ROI_update_timer.Enabled = false;
             load_image_timer = new System.Timers.Timer();
             load_image_timer.Elapsed += OnLoadImage_Timer;
+            load_image_timer.SynchronizingObject = this;
             load_image_timer.Enabled = false;
             repeat_scan_timer = new System.Timers.Timer();
             repeat_scan_timer.Elapsed += scan_Timer;
@@ -84,6 +85,7 @@ namespace IdentImage
             repeat_scan_timer.AutoReset = true;
             progressbar_timer = new System.Timers.Timer();
             progressbar_timer.Elapsed += OnProgressBar_Timer;
+            progressbar_timer.SynchronizingObject = this;
             progressbar_timer.Enabled = false;
             camera_update_timer = new System.Timers.Timer(125);
             camera_update_timer.Elapsed += camera_update_timesup;
@@ -337,7 +339,7 @@ namespace IdentImage
                 if (txcoords_checkBox.Checked) cmd_uart.EnableTxBcCoords();
                 else cmd_uart.DisableTxBcCoords();
 
-                scan_panel.Enabled = true; control_panel.Enabled = true;
+                Invoke((Action)(() => { scan_panel.Enabled = true; control_panel.Enabled = true; }));
             }
 
             // imf.size doubles as the receive state. Zero means bytes are collected one at a time
@@ -373,9 +375,9 @@ namespace IdentImage
                                 // rx is reset because the body is read into DataBuff from offset
                                 // 0, over the header bytes.
                                 rx = image_rx_size = 0;
-                                snapshot_button.Enabled = false;
-                                // Repeat scanning pauses while an image transfers. The timeout
-                                // branch below restarts it.
+                                Invoke((Action)(() => snapshot_button.Enabled = false));
+                                // Repeat scanning pauses while an image transfers. It restarts
+                                // once the body is in, or at a timeout during the transfer.
                                 if (repeat_scan_timer.Enabled)
                                 {
                                     repeat_scan_timer.Stop();
@@ -392,8 +394,9 @@ namespace IdentImage
                         image_rx_size += connection_wnd.port.Read(DataBuff, image_rx_size, imf.size - image_rx_size);
                         if (image_rx_size == imf.size)
                         {
-                            show_image(DataBuff);
+                            Invoke((Action)(() => show_image(DataBuff)));
                             rx = 0; imf.size = image_rx_size = 0;
+                            if (active_repeat_scan && !repeat_scan_timer.Enabled) repeat_scan_timer.Start();
                         }
                     }
                     else connection_wnd.port.ReadByte();
@@ -416,7 +419,7 @@ namespace IdentImage
                         if (image_rx_size != imf.size) continue;
 
                         if (prefix_simg.SequenceEqual(prefix_compare) == true)
-                            show_image(DataBuff);
+                            Invoke((Action)(() => show_image(DataBuff)));
                     }
                     else
                     {
@@ -424,100 +427,104 @@ namespace IdentImage
                         // nothing to process.
                         if (rx == 0) continue;
 
-                        bool handled = false;
-                        // Five-byte ACK or NAK replies are recognised and dropped, so they are not
-                        // logged as decoded data.
-                        if (rx == compare_reply.Length)
+                        // Replies change the form's controls, so they are handled on its thread.
+                        Invoke((Action)(() =>
                         {
-                            Array.Copy(DataBuff, 0, compare_reply, 0, rx);
-                            if (reply_ack_prefix.SequenceEqual(compare_reply) == true || reply_nak_prefix.SequenceEqual(compare_reply) == true)
-                                handled = true;
-                        }
-
-                        if (!handled && rx >= 7)
-                        {
-                            // Framed replies: byte 0 is the count of bytes after the first two,
-                            // and byte 1 is 0x52. An ROI reply, for example, is 10 bytes with byte
-                            // 0 = 8 and the four ROI bytes at offsets 4 to 7.
-                            if (DataBuff[1] == 0x52 && DataBuff[0] == (rx - 2))
+                            bool handled = false;
+                            // Five-byte ACK or NAK replies are recognised and dropped, so they are not
+                            // logged as decoded data.
+                            if (rx == compare_reply.Length)
                             {
-                                handled = true;
-                                if (DataBuff[0] == 8 && DataBuff[2] == 0x72 && DataBuff[3] == 0x6F)
+                                Array.Copy(DataBuff, 0, compare_reply, 0, rx);
+                                if (reply_ack_prefix.SequenceEqual(compare_reply) == true || reply_nak_prefix.SequenceEqual(compare_reply) == true)
+                                    handled = true;
+                            }
+
+                            if (!handled && rx >= 7)
+                            {
+                                // Framed replies: byte 0 is the count of bytes after the first two,
+                                // and byte 1 is 0x52. An ROI reply, for example, is 10 bytes with byte
+                                // 0 = 8 and the four ROI bytes at offsets 4 to 7.
+                                if (DataBuff[1] == 0x52 && DataBuff[0] == (rx - 2))
                                 {
-                                    Array.Copy(DataBuff, 4, decodedROI_bytes, 0, decodedROI_bytes.Length);
-                                    DecodeROI droi = (DecodeROI)BytesToStruct(decodedROI_bytes, typeof(DecodeROI));
-                                    // The ROI values are percentages. Values outside 0 to 100 are
-                                    // ignored and the numeric boxes are left as they were.
-                                    if (!(droi.XS < 0 || droi.XE > 100 || droi.YS < 0 || droi.YE > 100))
+                                    handled = true;
+                                    if (DataBuff[0] == 8 && DataBuff[2] == 0x72 && DataBuff[3] == 0x6F)
                                     {
-                                        ROI_xs_numeric.Value = droi.XS; ROI_xe_numeric.Value = droi.XE;
-                                        ROI_ys_numeric.Value = droi.YS; ROI_ye_numeric.Value = droi.YE;
+                                        Array.Copy(DataBuff, 4, decodedROI_bytes, 0, decodedROI_bytes.Length);
+                                        DecodeROI droi = (DecodeROI)BytesToStruct(decodedROI_bytes, typeof(DecodeROI));
+                                        // The ROI values are percentages. Values outside 0 to 100 are
+                                        // ignored and the numeric boxes are left as they were.
+                                        if (!(droi.XS < 0 || droi.XE > 100 || droi.YS < 0 || droi.YE > 100))
+                                        {
+                                            ROI_xs_numeric.Value = droi.XS; ROI_xe_numeric.Value = droi.XE;
+                                            ROI_ys_numeric.Value = droi.YS; ROI_ye_numeric.Value = droi.YE;
+                                        }
+                                    }
+                                    else if (DataBuff[0] >= 10 && DataBuff[2] == 0x0E && DataBuff[3] == 0x0D)
+                                    {
+                                        // The version text starts at offset 4 and is byte0 - 4 bytes
+                                        // long. With byte 0 = 12, the text is the 8 bytes at offsets 4
+                                        // to 11.
+                                        fw_version_label.Text = "FW Version : " + Encoding.ASCII.GetString(DataBuff, 4, DataBuff[0]-4);
+                                        cmd_uart.GetConfig();
                                     }
                                 }
-                                else if (DataBuff[0] >= 10 && DataBuff[2] == 0x0E && DataBuff[3] == 0x0D)
+                                else if (Encoding.ASCII.GetString(DataBuff, 0, 5).Contains("*DCF*") == true)
                                 {
-                                    // The version text starts at offset 4 and is byte0 - 4 bytes
-                                    // long. With byte 0 = 12, the text is the 8 bytes at offsets 4
-                                    // to 11.
-                                    fw_version_label.Text = "FW Version : " + Encoding.ASCII.GetString(DataBuff, 4, DataBuff[0]-4);
-                                    cmd_uart.GetConfig();
-                                }
-                            }
-                            else if (Encoding.ASCII.GetString(DataBuff, 0, 5).Contains("*DCF*") == true)
-                            {
-                                handled = true;
-                                // The config block carries a 32-bit size at offset 8. The fields
-                                // are only read when exactly 28 bytes follow beyond that size.
-                                // GetROI is requested either way.
-                                Int32 size = BitConverter.ToInt32(DataBuff, 8);
-                                if (rx > size)
-                                {
-                                    if ((rx - size) == 28)
+                                    handled = true;
+                                    // The config block carries a 32-bit size at offset 8. The fields
+                                    // are only read when exactly 28 bytes follow beyond that size.
+                                    // GetROI is requested either way.
+                                    Int32 size = BitConverter.ToInt32(DataBuff, 8);
+                                    if (rx > size)
                                     {
-                                        // config_init stays false while the controls are set from
-                                        // the device. This keeps their change handlers from
-                                        // sending the same values straight back.
-                                        config_init = false;
-                                        device_exp = BitConverter.ToInt16(DataBuff, 86);
-                                        device_gain = DataBuff[88];
-                                        iillumination_level = DataBuff[92];
-                                        aiming_work_mode = DataBuff[90];
+                                        if ((rx - size) == 28)
+                                        {
+                                            // config_init stays false while the controls are set from
+                                            // the device. This keeps their change handlers from
+                                            // sending the same values straight back.
+                                            config_init = false;
+                                            device_exp = BitConverter.ToInt16(DataBuff, 86);
+                                            device_gain = DataBuff[88];
+                                            iillumination_level = DataBuff[92];
+                                            aiming_work_mode = DataBuff[90];
 
-                                        if (iillumination_level < illumination_comboBox.Items.Count)
-                                            illumination_comboBox.SelectedIndex = iillumination_level;
-                                        if (aiming_work_mode < aiming_comboBox.Items.Count)
-                                            aiming_comboBox.SelectedIndex = aiming_work_mode;
+                                            if (iillumination_level < illumination_comboBox.Items.Count)
+                                                illumination_comboBox.SelectedIndex = iillumination_level;
+                                            if (aiming_work_mode < aiming_comboBox.Items.Count)
+                                                aiming_comboBox.SelectedIndex = aiming_work_mode;
 
-                                        // An exposure of 0 from the device leaves the box
-                                        // unchecked and the bars disabled. A non-zero exposure
-                                        // checks it.
-                                        autoExp_checkBox.Checked = device_exp > 0 ? true : false;
+                                            // An exposure of 0 from the device leaves the box
+                                            // unchecked and the bars disabled. A non-zero exposure
+                                            // checks it.
+                                            autoExp_checkBox.Checked = device_exp > 0 ? true : false;
 
-                                        exp_value_bar.Enabled = autoExp_checkBox.Checked;
-                                        gain_value_bar.Enabled = autoExp_checkBox.Checked;
-                                        exp_value_bar.Value = device_exp > 0 ? device_exp : exp_value_bar.Minimum;
-                                        gain_value_bar.Value = device_gain > 0 ? device_gain : gain_value_bar.Minimum;
-                                        config_init = true;
+                                            exp_value_bar.Enabled = autoExp_checkBox.Checked;
+                                            gain_value_bar.Enabled = autoExp_checkBox.Checked;
+                                            exp_value_bar.Value = device_exp > 0 ? device_exp : exp_value_bar.Minimum;
+                                            gain_value_bar.Value = device_gain > 0 ? device_gain : gain_value_bar.Minimum;
+                                            config_init = true;
+                                        }
                                     }
+                                    cmd_uart.GetROI();
                                 }
-                                cmd_uart.GetROI();
                             }
-                        }
 
-                        // Any other reply of up to 2048 bytes is treated as decoded output. It is
-                        // logged newest first, and the decoded image is requested 150 ms later.
-                        if (!handled && rx <= 2048) /*Response output data*/
-                        {
-                            load_image(2);
-                            // Bytes past rx are zeroed, so only this message's bytes are non-zero
-                            // in the decoded text.
-                            Array.Clear(DataBuff, rx, BufferSize - rx);
-                            var dataStr = Encoding.UTF8.GetString(DataBuff);
-                            string time = DateTime.Now.ToString("HH:mm:ss", DateTimeFormatInfo.InvariantInfo);
-                            int myItems = RxListView.Items.Count + 1;
-                            ListViewItem Item = new ListViewItem(new string[] { myItems.ToString("D3"), time, rx.ToString(), dataStr });
-                            RxListView.Items.Insert(0, Item);
-                        }
+                            // Any other reply of up to 2048 bytes is treated as decoded output. It is
+                            // logged newest first, and the decoded image is requested 150 ms later.
+                            if (!handled && rx <= 2048) /*Response output data*/
+                            {
+                                load_image(2);
+                                // Bytes past rx are zeroed, so only this message's bytes are non-zero
+                                // in the decoded text.
+                                Array.Clear(DataBuff, rx, BufferSize - rx);
+                                var dataStr = Encoding.UTF8.GetString(DataBuff);
+                                string time = DateTime.Now.ToString("HH:mm:ss", DateTimeFormatInfo.InvariantInfo);
+                                int myItems = RxListView.Items.Count + 1;
+                                ListViewItem Item = new ListViewItem(new string[] { myItems.ToString("D3"), time, rx.ToString(), dataStr });
+                                RxListView.Items.Insert(0, Item);
+                            }
+                        }));
                     }
 
                     // After any handled timeout the receiver goes back to collecting a new header
@@ -530,8 +537,7 @@ namespace IdentImage
                     // Any other read error closes the port, resets the UI and ends this thread.
                     if (connection_wnd.port.IsOpen)
                     {
-                        connection_wnd.ClosePort();
-                        disconnect_to_scanner();
+                        Invoke((Action)(() => { connection_wnd.ClosePort(); disconnect_to_scanner(); }));
                     }
                     break;
                 }
@@ -711,7 +717,7 @@ namespace IdentImage
         {
             if (imf.size == 0)
             {
-                if (repeat_scan_checkBox.Checked && (load_image_type == 2)) control_panel.Enabled = false;
+                if (active_repeat_scan && (load_image_type == 2)) control_panel.Enabled = false;
                 else scan_panel.Enabled = control_panel.Enabled = true;
 
                 progressbar_timer.Enabled = false;
