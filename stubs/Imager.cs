@@ -8,6 +8,7 @@
  *          PORT    its end of the pty pair
  *          TEXT    what each StartScan "decodes", in turn, round the list
  *
+ * It prints each frame it gets as a line: the command code and the argument bytes.
  * While it runs it is plugged in: HKLM (kept under MONO_REGISTRY_PATH) lists it as the USB CDC
  * port COM1, and SIGINT or SIGTERM pull it out again. SaveSetttings writes imager.settings in
  * the working folder, which is read back at start.
@@ -35,7 +36,7 @@ namespace IdentImage.Stubs
         static readonly byte[] Ack = { 0x52, 0xA0, 0xEC, 0xFE, 0x74 };
         static readonly byte[] Nak = { 0x52, 0xA0, 0xE0, 0xFE, 0x08 };
 
-        FileStream port;
+        FileStream port_in, port_out;
         string[] texts;
         int next_text;
         string last_text = "";
@@ -49,7 +50,10 @@ namespace IdentImage.Stubs
             imager.texts = new string[args.Length - 1];
             Array.Copy(args, 1, imager.texts, 0, imager.texts.Length);
             imager.Load();
-            imager.port = new FileStream(args[0], FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+            // One stream each way: a FileStream that both reads and writes a pty sends what it
+            // read back out ahead of what it writes.
+            imager.port_in = new FileStream(args[0], FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+            imager.port_out = new FileStream(args[0], FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
 
             PlugIn();
             var signals = new[] { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) };
@@ -91,11 +95,11 @@ namespace IdentImage.Stubs
         {
             while (true)
             {
-                int count = port.ReadByte();
+                int count = port_in.ReadByte();
                 if (count < 0) return;
-                if (port.ReadByte() != 0x52 || count < 2) { Send(Nak); continue; }
+                if (port_in.ReadByte() != 0x52 || count < 2) { Send(Nak); continue; }
                 byte[] frame = new byte[count];
-                for (int i = 0; i < count; i++) frame[i] = (byte)port.ReadByte();
+                for (int i = 0; i < count; i++) frame[i] = (byte)port_in.ReadByte();
 
                 byte[] args = new byte[count - 2];
                 Array.Copy(frame, 2, args, 0, args.Length);
@@ -106,6 +110,7 @@ namespace IdentImage.Stubs
 
         void Execute(string code, byte[] args)
         {
+            Console.WriteLine(args.Length > 0 ? code + " " + string.Join(" ", args) : code);
             switch (code)
             {
                 case "fv": Send(Framed(0x0E, 0x0D, Encoding.ASCII.GetBytes(Version))); return;
@@ -195,8 +200,8 @@ namespace IdentImage.Stubs
 
         void Send(byte[] reply)
         {
-            port.Write(reply, 0, reply.Length);
-            port.Flush();
+            port_out.Write(reply, 0, reply.Length);
+            port_out.Flush();
         }
     }
 }
