@@ -70,11 +70,15 @@ namespace IdentImage.Stubs
                 key.SetValue("0", Device);
         }
 
+        /// <summary>Called on a signal and when the port fails, maybe both at once.</summary>
         static void PullOut()
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(UsbserEnum, true))
-                if (key != null) key.DeleteValue("0", false);
-            Registry.LocalMachine.DeleteSubKeyTree(DeviceKey, false);
+            lock (typeof(Imager))
+            {
+                using (var key = Registry.LocalMachine.OpenSubKey(UsbserEnum, true))
+                    if (key != null) key.DeleteValue("0", false);
+                Registry.LocalMachine.DeleteSubKeyTree(DeviceKey, false);
+            }
         }
 
         void Load()

@@ -29,8 +29,15 @@ namespace IdentImage.Tests
             Until(() => (Form = Application.OpenForms.OfType<Main>().FirstOrDefault()) != null && Form.Visible, "the main window opens");
         }
 
-        public T On<T>(Func<T> read) { return (T)Form.Invoke(read); }
-        public void Do(Action act) { Form.Invoke(act); }
+        public T On<T>(Func<T> read)
+        {
+            if (!Form.InvokeRequired) return read();
+            IAsyncResult call = Form.BeginInvoke(read);
+            if (!call.AsyncWaitHandle.WaitOne(10000)) Assert.Fail("the window stopped answering");
+            return (T)Form.EndInvoke(call);
+        }
+
+        public void Do(Action act) { On(() => { act(); return 0; }); }
         /// <summary>Queued, so that a dialog the action opens does not hold up the test.</summary>
         public void Later(Action act) { Form.BeginInvoke(act); }
 
@@ -120,7 +127,7 @@ namespace IdentImage.Tests
         public static void Stop()
         {
             Syscall.kill(imager.Id, Signum.SIGTERM);
-            imager.WaitForExit();
+            if (!imager.WaitForExit(5000)) imager.Kill();
         }
 
         /// <summary>Waits until each of the frames has come, as often as it is named, and returns all that came meanwhile.</summary>
