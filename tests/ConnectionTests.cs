@@ -34,10 +34,21 @@ namespace IdentImage.Tests
             Assert.AreEqual(700, app.On(() => app.Get<HScrollBar>("exp_value_bar").Value));
             Assert.AreEqual(100, app.On(() => app.Get<HScrollBar>("gain_value_bar").Value));
             Assert.IsTrue(app.Enabled("exp_value_bar"));
-            CollectionAssert.AreEqual(new[] { 10m, 90m, 20m, 80m }, app.On(() => new[] {
-                app.Get<NumericUpDown>("ROI_xs_numeric").Value, app.Get<NumericUpDown>("ROI_xe_numeric").Value,
-                app.Get<NumericUpDown>("ROI_ys_numeric").Value, app.Get<NumericUpDown>("ROI_ye_numeric").Value }));
+            CollectionAssert.AreEqual(new[] { 10m, 90m, 20m, 80m }, app.Roi());
             Assert.IsTrue(app.Enabled("control_panel"));
+        }
+
+        [Test]
+        public void AnRoiReplyOutsideZeroToHundredLeavesTheBoxesAsTheyWere()
+        {
+            Imager.Stop();
+            File.WriteAllText("imager.settings", "10 120 20 80 0 0 0 2 1");
+            Imager.Start();
+            app = new App();
+
+            app.Connect();
+
+            CollectionAssert.AreEqual(new[] { 0m, 100m, 0m, 100m }, app.Roi());
         }
 
         [Test]

@@ -52,6 +52,11 @@ namespace IdentImage.Tests
         public string Text(string name) { return On(() => Get<Control>(name).Text); }
         public bool Enabled(string name) { return On(() => Get<Control>(name).Enabled); }
 
+        public decimal[] Roi()
+        {
+            return On(() => new[] { "xs", "xe", "ys", "ye" }.Select(box => Get<NumericUpDown>("ROI_" + box + "_numeric").Value).ToArray());
+        }
+
         public void Until(Func<bool> condition, string what, int ms = 8000)
         {
             var clock = Stopwatch.StartNew();

@@ -62,6 +62,23 @@ namespace IdentImage.Tests
         }
 
         [Test]
+        public void OutputOverTwoKilobytesIsNotTakenForDecodedData()
+        {
+            Imager.Stop();
+            Imager.Start(new string('x', 2049));
+            app = new App();
+            app.Connect();
+            Imager.Received();
+
+            app.Click("scan_button");
+
+            Imager.Expect("sb");
+            Thread.Sleep(700);
+            Assert.AreEqual(0, app.On(() => Log.Count));
+            CollectionAssert.IsEmpty(Imager.Received());
+        }
+
+        [Test]
         public void RepeatScanScansEverySecondUntilStopped()
         {
             app = new App();
@@ -151,9 +168,7 @@ namespace IdentImage.Tests
 
             CollectionAssert.AreEqual(new[] { "sr 10 90 20 80" }, Imager.Expect("sr 10 90 20 80"));
             Restart();
-            CollectionAssert.AreEqual(new[] { 10m, 90m, 20m, 80m }, app.On(() => new[] {
-                app.Get<NumericUpDown>("ROI_xs_numeric").Value, app.Get<NumericUpDown>("ROI_xe_numeric").Value,
-                app.Get<NumericUpDown>("ROI_ys_numeric").Value, app.Get<NumericUpDown>("ROI_ye_numeric").Value }));
+            CollectionAssert.AreEqual(new[] { 10m, 90m, 20m, 80m }, app.Roi());
         }
 
         [Test]
