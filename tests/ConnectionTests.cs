@@ -6,6 +6,16 @@ namespace IdentImage.Tests
 {
     public class ConnectionTests : WithImager
     {
+        /// <summary>Restarts the stand-in with these saved settings and connects to it.</summary>
+        void ConnectToImagerSaved(string settings)
+        {
+            Imager.Stop();
+            File.WriteAllText("imager.settings", settings);
+            Imager.Start();
+            app = new App();
+            app.Connect();
+        }
+
         [Test]
         public void UsbCdcListsTheImagerWhilePluggedIn()
         {
@@ -19,12 +29,7 @@ namespace IdentImage.Tests
         [Test]
         public void ConnectingOverUsbCdcShowsTheImagersVersionAndSettings()
         {
-            Imager.Stop();
-            File.WriteAllText("imager.settings", "10 90 20 80 1 700 100 3 2");
-            Imager.Start();
-            app = new App();
-
-            app.Connect();
+            ConnectToImagerSaved("10 90 20 80 1 700 100 3 2");
 
             CollectionAssert.AreEqual(new[] { "ao", "ie", "fv", "cd", "gc", "gr" }, Imager.Received().GetRange(0, 6));
             Assert.AreEqual("FW Version : Stand-in 1.00", app.Text("fw_version_label"));
@@ -41,12 +46,7 @@ namespace IdentImage.Tests
         [Test]
         public void AnRoiReplyOutsideZeroToHundredLeavesTheBoxesAsTheyWere()
         {
-            Imager.Stop();
-            File.WriteAllText("imager.settings", "10 120 20 80 0 0 0 2 1");
-            Imager.Start();
-            app = new App();
-
-            app.Connect();
+            ConnectToImagerSaved("10 120 20 80 0 0 0 2 1");
 
             CollectionAssert.AreEqual(new[] { 0m, 100m, 0m, 100m }, app.Roi());
         }
