@@ -416,9 +416,9 @@ namespace IdentImage
                             repeat_scan_timer.Start();
                         }
 
-                        if (image_rx_size != imf.size) continue;
-
-                        if (prefix_simg.SequenceEqual(prefix_compare) == true)
+                        // A body that stopped short is dropped, and the reset below starts the
+                        // next header or reply.
+                        if (image_rx_size == imf.size && prefix_simg.SequenceEqual(prefix_compare) == true)
                             Invoke((Action)(() => show_image(DataBuff)));
                     }
                     else

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -46,6 +47,13 @@ namespace IdentImage.Tests
             app = new App();
             app.Connect();
             Imager.Received();
+            // First an image cut short: its header announces 100000 bytes and 10 follow. It is
+            // dropped, and the scan's reply after it is read as a reply.
+            byte[] header = new byte[38];
+            Encoding.ASCII.GetBytes("*IMG*").CopyTo(header, 0);
+            BitConverter.GetBytes(100000).CopyTo(header, 8);
+            using (var port = new FileStream("imager", FileMode.Open, FileAccess.Write)) port.Write(header, 0, header.Length);
+            Thread.Sleep(300);
 
             app.Click("scan_button");
             app.Until(() => Log.Count == 1 && ImageShown(), "the text is logged and its image shown");
