@@ -108,15 +108,20 @@ namespace IdentImage.Tests
         }
     }
 
-    /// <summary>The imager stand-in on its end of the pty pair in the working folder, with what it was sent.</summary>
+    /// <summary>
+    /// The imager stand-in on its end of a pty pair in the working folder, with what it was sent.
+    /// The pair (socat joins COM1 to imager) comes and goes with it, as a USB CDC port does.
+    /// </summary>
     static class Imager
     {
         public static readonly string[] Texts = { "HELLO 123", "Second text" };
-        static Process imager;
+        static Process imager, socat;
         static readonly List<string> received = new List<string>();
 
         public static void Start(params string[] texts)
         {
+            socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=COM1 pty,raw,echo=0,link=imager") { UseShellExecute = false });
+            while (!File.Exists("COM1") || !File.Exists("imager")) Thread.Sleep(50);
             string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Imager).Assembly.Location), "../../stubs/bin/Imager.exe"));
             var info = new ProcessStartInfo("mono", "\"" + exe + "\" imager \"" + string.Join("\" \"", texts.Length > 0 ? texts : Texts) + "\"")
             {
@@ -133,6 +138,8 @@ namespace IdentImage.Tests
         {
             Syscall.kill(imager.Id, Signum.SIGTERM);
             if (!imager.WaitForExit(5000)) imager.Kill();
+            Syscall.kill(socat.Id, Signum.SIGTERM);
+            socat.WaitForExit();
         }
 
         /// <summary>Waits until each of the frames has come, as often as it is named, and returns all that came meanwhile.</summary>
@@ -169,7 +176,7 @@ namespace IdentImage.Tests
         [SetUp]
         public void StartImager()
         {
-            // The run's folder, with COM1 and the stand-in's end of the pty pair (tests/run.sh).
+            // The run's folder (tests/run.sh), where the stand-in's pty pair is linked.
             Directory.SetCurrentDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             File.Delete("imager.settings");
             foreach (string jpeg in Directory.GetFiles(".", "*.jpg")) File.Delete(jpeg);
