@@ -176,8 +176,10 @@ namespace IdentImage
             uart_panel.Enabled = true;
 
             connect_button.Text = "Connect";
-            // In USB CDC mode the button stays off until the timer detects a scanner again.
+            // In USB CDC mode the button stays off until the restarted timer detects a scanner
+            // again.
             connect_button.Enabled = (usb_cdc_radio.Checked == true) ? false : true;
+            if (usb_cdc_radio.Checked == true) usb_cdc_selected(this, EventArgs.Empty);
         }
 
         private void connect_button_Click(object sender, EventArgs e)

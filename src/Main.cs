@@ -354,7 +354,9 @@ namespace IdentImage
                     if (imf.size == 0)
                     {
                         int rx_data = connection_wnd.port.ReadByte();
-                        if (rx_data < 0) continue;
+                        // The end of the stream means the port is gone, as when the imager is
+                        // pulled out, and is handled as a read error.
+                        if (rx_data < 0) throw new EndOfStreamException();
                         // If a reply would overrun the buffer, everything collected so far is
                         // dropped and collection starts again at offset 0.
                         if (++rx > BufferSize) { rx = 0; Array.Clear(DataBuff, 0, DataBuff.Length); continue; }
@@ -391,7 +393,9 @@ namespace IdentImage
                     {
                         // Read may return fewer bytes than asked for, so the count accumulates
                         // until it equals imf.size.
-                        image_rx_size += connection_wnd.port.Read(DataBuff, image_rx_size, imf.size - image_rx_size);
+                        int read = connection_wnd.port.Read(DataBuff, image_rx_size, imf.size - image_rx_size);
+                        if (read == 0) throw new EndOfStreamException();
+                        image_rx_size += read;
                         if (image_rx_size == imf.size)
                         {
                             Invoke((Action)(() => show_image(DataBuff)));

@@ -27,6 +27,19 @@ namespace IdentImage.Tests
         }
 
         [Test]
+        public void PullingTheImagerOutWhileConnectedDisconnectsAndItReconnectsOncePluggedBackIn()
+        {
+            app = new App();
+            app.Connect();
+
+            Imager.Stop();
+            app.Until(() => app.Text("connect_button") == "Connect" && !app.Enabled("connect_button") && !app.Enabled("scan_panel"), "the program sees it go");
+
+            Imager.Start();
+            app.Connect();
+        }
+
+        [Test]
         public void ConnectingOverUsbCdcShowsTheImagersVersionAndSettings()
         {
             ConnectToImagerSaved("10 90 20 80 1 700 100 3 2");
