@@ -225,7 +225,10 @@ namespace IdentImage
             {
                 try
                 {
-                    Bitmap bitmap1 = new Bitmap(ms);
+                    // A copy, since a Bitmap needs its stream for as long as it lives, and this
+                    // stream is closed below and its buffer refilled by the next messages.
+                    Bitmap bitmap1;
+                    using (var loaded = new Bitmap(ms)) bitmap1 = new Bitmap(loaded);
                     // A decoded read always overwrites the same good_read.jpg. No-reads get a time
                     // suffix to the second, so two no-reads within one second share a file name.
                     if (save_image_checkBox.Checked == true && saving_path.Length > 0 && Directory.Exists(saving_path))
