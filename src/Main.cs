@@ -732,8 +732,11 @@ namespace IdentImage
             }
             else if (progressbar_timer.Interval == 300) progressbar_timer.Interval = 100;
 
-            if (imf.size > 0 && image_rx_size <= imf.size)
-                load_img_progressBar.Value = image_rx_size * 100 / imf.size;
+            // The receive thread changes both, so each is read once: the size cannot turn 0
+            // between the check and the division.
+            int size = imf.size, received = image_rx_size;
+            if (size > 0 && received <= size)
+                load_img_progressBar.Value = received * 100 / size;
             else load_img_progressBar.Value = 0;
 
         }
