@@ -83,10 +83,10 @@ namespace IdentImage
             Microsoft.Win32.RegistryKey hklme = hklm.OpenSubKey(PortString);
             if (hklme != null)
             {
-                String Port_name = hklme.GetValue("PortName").ToString();
+                String Port_name = hklme.GetValue("PortName", "").ToString();
 
-                // An empty PortName adds nothing, so the list can end up shorter than the count
-                // from find_cdc.
+                // An empty or missing PortName adds nothing, so the list can end up shorter than
+                // the count from find_cdc.
                 if (Port_name.Length > 0)
                 {
                     port_comboBox.Items.Add(Port_name);
@@ -308,7 +308,7 @@ namespace IdentImage
                     check_cdc_timer.Start();
                 }
             }
-            connect_button.Enabled = true;
+            connect_button.Enabled = port.IsOpen || usb_cdc_radio.Checked == false;
         }
 
         private void usb_cdc_selected(object sender, EventArgs e)
