@@ -240,7 +240,9 @@ namespace IdentImage
                             bitmap1.Save(Path.Combine(saving_path, "no_read" + time + ".jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
                     }
 
+                    Image shown = image_view_wnd.Image;
                     image_view_wnd.Image = bitmap1;
+                    if (shown != null) shown.Dispose();
                     image_view_wnd.SizeMode = PictureBoxSizeMode.StretchImage;
                     draw_ROI_zone();
 
@@ -269,6 +271,7 @@ namespace IdentImage
                         g.DrawLine(greenPen, p2_x, p2_y, p3_x, p3_y);
                         g.DrawLine(greenPen, p4_x, p4_y, p3_x, p3_y);
                         g.DrawLine(greenPen, p1_x, p1_y, p4_x, p4_y);
+                        greenPen.Dispose(); g.Dispose();
                     }
                 }
                 catch (System.Exception) { return -1; }
@@ -611,6 +614,7 @@ namespace IdentImage
                 Thread.Sleep(500);
                 this.Enabled = true;
             }
+            f.Dispose();
         }
 
         private void txcoords_checkBox_CheckedChanged(object sender, EventArgs e)
@@ -673,6 +677,7 @@ namespace IdentImage
             g.DrawLine(yellowpen, left, bottom, right, bottom);
             g.DrawLine(yellowpen, left, top, left, bottom);
             g.DrawLine(yellowpen, right, top, right, bottom);
+            yellowpen.Dispose(); g.Dispose();
         }
 
         public void OnROI_Timer(Object source, ElapsedEventArgs e)
@@ -696,6 +701,7 @@ namespace IdentImage
                 var f = new Form { TopMost = true };
                 MessageBox.Show(f, "The starting position should be smaller than ending position", "", 
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                f.Dispose();
 
                 if (ROI_xs_numeric.Value >= ROI_xe_numeric.Value)
                 {
