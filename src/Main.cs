@@ -36,7 +36,7 @@ namespace IdentImage
         private static System.Timers.Timer repeat_scan_timer;
         private System.Timers.Timer camera_update_timer;
 
-        private byte aiming_work_mode = 0, iillumination_level = 0;
+        private byte aiming_work_mode = 0, illumination_level = 0;
         private short device_exp = 0;
         private byte device_gain = 0;
 
@@ -98,7 +98,7 @@ namespace IdentImage
             illumination_comboBox.Items.Add(" Low");
             illumination_comboBox.Items.Add(" Medium");
             illumination_comboBox.Items.Add(" Maximum");
-            illumination_comboBox.SelectedIndex = iillumination_level;
+            illumination_comboBox.SelectedIndex = illumination_level;
             aiming_comboBox.Items.Add(" Off");
             aiming_comboBox.Items.Add(" Scan On");
             aiming_comboBox.Items.Add(" Always On");
@@ -496,11 +496,11 @@ namespace IdentImage
                                             config_init = false;
                                             device_exp = BitConverter.ToInt16(DataBuff, 86);
                                             device_gain = DataBuff[88];
-                                            iillumination_level = DataBuff[92];
+                                            illumination_level = DataBuff[92];
                                             aiming_work_mode = DataBuff[90];
 
-                                            if (iillumination_level < illumination_comboBox.Items.Count)
-                                                illumination_comboBox.SelectedIndex = iillumination_level;
+                                            if (illumination_level < illumination_comboBox.Items.Count)
+                                                illumination_comboBox.SelectedIndex = illumination_level;
                                             if (aiming_work_mode < aiming_comboBox.Items.Count)
                                                 aiming_comboBox.SelectedIndex = aiming_work_mode;
 
@@ -865,10 +865,10 @@ namespace IdentImage
         {
             // Comparing with the cached level means setting the index from the device config sends
             // nothing.
-            if(iillumination_level != illumination_comboBox.SelectedIndex)
+            if(illumination_level != illumination_comboBox.SelectedIndex)
             {
-                iillumination_level = (byte)illumination_comboBox.SelectedIndex;
-                if (config_init) cmd_uart.SetIillumination(iillumination_level);
+                illumination_level = (byte)illumination_comboBox.SelectedIndex;
+                if (config_init) cmd_uart.SetIllumination(illumination_level);
             }
         }
 

@@ -27,7 +27,7 @@ namespace IdentImage
      *      sb    StartScan
      *      se    StopScan
      *      ax    DisableAutoExp
-     *      il    SetIillumination     level
+     *      il    SetIllumination      level
      *      am    SetAiming            mode
      *      gn    SetGain              gain
      *      et    SetExposureTime      time (16-bit)
@@ -67,7 +67,7 @@ namespace IdentImage
         public void StartScan() { Send('s', 'b'); }
         public void StopScan() { Send('s', 'e'); }
         public void DisableAutoExp() { Send('a', 'x'); }
-        public void SetIillumination(byte level) { Send('i', 'l', level); }
+        public void SetIllumination(byte level) { Send('i', 'l', level); }
         public void SetAiming(byte mode) { Send('a', 'm', mode); }
         public void SetGain(byte gain) { Send('g', 'n', gain); }
         public void SetExposureTime(short time) { Send('e', 't', (byte)time, (byte)(time >> 8)); }
