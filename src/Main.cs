@@ -610,7 +610,7 @@ namespace IdentImage
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 this.Enabled = false;
-                cmd_uart.SaveSetttings();
+                cmd_uart.SaveSettings();
                 Thread.Sleep(500);
                 this.Enabled = true;
             }

@@ -21,7 +21,7 @@ namespace IdentImage
      *      gc    GetConfig
      *      gr    GetROI
      *      sr    SetROI               xs xe ys ye (percent)
-     *      ss    SaveSetttings
+     *      ss    SaveSettings
      *      ts    TxSnapshotImage
      *      td    TxDecodedImage
      *      sb    StartScan
@@ -61,7 +61,7 @@ namespace IdentImage
         public void GetConfig() { Send('g', 'c'); }
         public void GetROI() { Send('g', 'r'); }
         public void SetROI(byte xs, byte xe, byte ys, byte ye) { Send('s', 'r', xs, xe, ys, ye); }
-        public void SaveSetttings() { Send('s', 's'); }
+        public void SaveSettings() { Send('s', 's'); }
         public void TxSnapshotImage() { Send('t', 's'); }
         public void TxDecodedImage() { Send('t', 'd'); }
         public void StartScan() { Send('s', 'b'); }

@@ -10,7 +10,7 @@
  *
  * It prints each frame it gets as a line: the command code and the argument bytes.
  * While it runs it is plugged in: HKLM (kept under MONO_REGISTRY_PATH) lists it as the USB CDC
- * port COM1, and SIGINT or SIGTERM pull it out again. SaveSetttings writes imager.settings in
+ * port COM1, and SIGINT or SIGTERM pull it out again. SaveSettings writes imager.settings in
  * the working folder, which is read back at start.
  */
 using System;
